@@ -141,7 +141,7 @@ public class AdModManager : MonoBehaviour, IListener {
 
 				
 			// Builds other than FINAL mark the request with the test device.
-			if(GameInfo.Instance.GAMEINFOCONFIGURATION == GameInfo.INFOCONFIGURATION.FINAL)
+			if(GameInfo.Instance.GAMEINFOCONFIGURATION == GameInfo.GameInfoConfiguration.GameInfo_Retail)
 			{
 				AdRequest request = new AdRequest.Builder()
 					.Build();
@@ -186,7 +186,7 @@ public class AdModManager : MonoBehaviour, IListener {
 			interstitial.AdLeftApplication += HandleInterstitialLeftApplication;
 
 			// Create empty ad request.
-			if(GameInfo.Instance.GAMEINFOCONFIGURATION == GameInfo.INFOCONFIGURATION.FINAL)
+			if(GameInfo.Instance.GAMEINFOCONFIGURATION == GameInfo.GameInfoConfiguration.GameInfo_Retail)
 			{
 				AdRequest request = new AdRequest.Builder ()
 					.Build();
