@@ -219,5 +219,14 @@ public class RecapMenuManager : MonoBehaviour, IListener
 	}
 	public void OnRecap_Button_Redo()
 	{
+		GameObject menu2d = GameObject.Find("Root_Menu2d");
+		if (menu2d)
+		{
+			MapManager m = menu2d.GetComponent<MapManager>();
+			if (m)
+			{
+				m.RestartLevel_button();
+			}
+		}
 	}
 }

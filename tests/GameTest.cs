@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is global: tests run one at a time.
@@ -19,13 +20,106 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        UnityEngine.Random.InitState(1);
+        UnityEngine.Random.InitState(3);
         Console.SetOut(output);
     }
 
     protected string Output
     {
         get { return output.ToString(); }
+    }
+
+    protected static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
+    }
+
+    // Loads a scene as the engine would, with the frame that starts it.
+    protected static void Load(string scene)
+    {
+        Application.LoadLevel(scene);
+        Program.Wait(0.1f);
+    }
+
+    protected static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<Text>().text;
+    }
+
+    protected static string Sprite(string name)
+    {
+        return GameObject.Find(name).GetComponent<SpriteRenderer>().sprite.name;
+    }
+
+    // The value that a card's face shows: its sprite is named by list and value; a covered card
+    // shows the back.
+    protected static int Value(string name)
+    {
+        return int.Parse(Sprite(name).Split(' ')[1]);
+    }
+
+    // An open card one above or below the reference, or null.
+    protected static string Playable()
+    {
+        int reference = Value("Carte Reference");
+        for (int i = 0; i < 10; i++)
+        {
+            string card = "Carte_" + i;
+            if (GameObject.Find(card) && Sprite(card) != "back" && (Value(card) - reference + 12) % 12 is 1 or 11)
+            {
+                return card;
+            }
+        }
+        return null;
+    }
+
+    protected static bool RecapShown
+    {
+        get { return GameObject.Find("Recap_NewScore"); }
+    }
+
+    protected static void PlayLevelZero()
+    {
+        Program.Start();
+        Program.Click("Play");
+        Program.Click("Level_0");
+    }
+
+    // Draws, or buys five more draws before the last one, until an open card can be taken.
+    protected static string DrawUntilPlayable()
+    {
+        for (int i = 0; i < 100 && Playable() == null; i++)
+        {
+            if (int.Parse(Text("NbCarte")) > 1)
+            {
+                Program.Tap("Carte List");
+            }
+            else
+            {
+                Program.Click("More5");
+            }
+        }
+        return Playable();
+    }
+
+    // Takes every card.
+    protected static void WinRound()
+    {
+        for (int i = 0; i < 100 && !RecapShown; i++)
+        {
+            Program.Tap(DrawUntilPlayable());
+            Program.Wait(1);
+        }
+        Assert.Equal("Vous avez gagné", Text("Recap_NewScore"));
+    }
+
+    protected static void LoseRound()
+    {
+        for (int i = 0; i < 100 && !RecapShown; i++)
+        {
+            Program.Tap("Carte List");
+        }
+        Assert.Equal("Pas de chance", Text("Recap_NewScore"));
     }
 
     public void Dispose()
