@@ -26,12 +26,6 @@ namespace GoogleMobileAds.Api
         public bool? TagForChildDirectedTreatment { get; private set; }
         public Dictionary<string, string> Extras { get; } = new Dictionary<string, string>();
 
-        // Prints the load that the ad network would be asked for.
-        internal static void Print(string kind, string adUnitId, AdRequest request)
-        {
-            Console.WriteLine(kind + " " + adUnitId + " loaded, test devices: " + string.Join(", ", request.TestDevices));
-        }
-
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
@@ -79,9 +73,11 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class BannerView
+    // What a blank banner and a blank interstitial share: their ad unit and their events.
+    public abstract class BlankAd
     {
-        readonly string adUnitId;
+        readonly string kind;
+        protected readonly string adUnitId;
 
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
@@ -90,15 +86,32 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> AdClosed;
         public event EventHandler<EventArgs> AdLeftApplication;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        protected BlankAd(string kind, string adUnitId)
         {
+            this.kind = kind;
             this.adUnitId = adUnitId;
         }
 
-        public void LoadAd(AdRequest request)
+        // Prints the load that the ad network would be asked for; a blank ad loads at once.
+        public virtual void LoadAd(AdRequest request)
         {
-            AdRequest.Print("banner", adUnitId, request);
+            Console.WriteLine(kind + " " + adUnitId + " loaded, test devices: " + string.Join(", ", request.TestDevices));
             AdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        // The blank ad is opened, then dismissed at once.
+        protected void OpenAndDismiss()
+        {
+            AdOpened?.Invoke(this, EventArgs.Empty);
+            AdClosing?.Invoke(this, EventArgs.Empty);
+            AdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class BannerView : BlankAd
+    {
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base("banner", adUnitId)
+        {
         }
 
         public void Show()
@@ -112,28 +125,18 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    public class InterstitialAd : BlankAd
     {
-        readonly string adUnitId;
         bool loaded;
 
-        public event EventHandler<EventArgs> AdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-        public event EventHandler<EventArgs> AdOpened;
-        public event EventHandler<EventArgs> AdClosing;
-        public event EventHandler<EventArgs> AdClosed;
-        public event EventHandler<EventArgs> AdLeftApplication;
-
-        public InterstitialAd(string adUnitId)
+        public InterstitialAd(string adUnitId) : base("interstitial", adUnitId)
         {
-            this.adUnitId = adUnitId;
         }
 
-        public void LoadAd(AdRequest request)
+        public override void LoadAd(AdRequest request)
         {
-            AdRequest.Print("interstitial", adUnitId, request);
             loaded = true;
-            AdLoaded?.Invoke(this, EventArgs.Empty);
+            base.LoadAd(request);
         }
 
         public bool IsLoaded()
@@ -145,9 +148,7 @@ namespace GoogleMobileAds.Api
         {
             loaded = false;
             Console.WriteLine("interstitial " + adUnitId + " shown");
-            AdOpened?.Invoke(this, EventArgs.Empty);
-            AdClosing?.Invoke(this, EventArgs.Empty);
-            AdClosed?.Invoke(this, EventArgs.Empty);
+            OpenAndDismiss();
         }
     }
 }
