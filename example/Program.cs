@@ -80,6 +80,10 @@ public static class Program
         Console.WriteLine("scene " + Application.loadedLevelName);
         foreach (GameObject go in Engine.Objects)
         {
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
             List<string> shows = new List<string>();
             Text text = go.GetComponent<Text>();
             Image image = go.GetComponent<Image>();
@@ -91,7 +95,7 @@ public static class Program
             if (spriteRenderer) shows.Add("sprite " + spriteRenderer.sprite?.name);
             if (button) shows.Add(button.interactable ? "button" : "button, not interactable");
             if (audio) shows.Add(audio.isPaused ? "sound paused" : "sound on");
-            if (go.activeInHierarchy && shows.Count > 0)
+            if (shows.Count > 0)
             {
                 Console.WriteLine("  " + go.name + ": " + string.Join(", ", shows));
             }
