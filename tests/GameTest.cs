@@ -85,19 +85,29 @@ public abstract class GameTest : IDisposable
         Program.Click("Level_0");
     }
 
-    // Draws, or buys five more draws before the last one, until an open card can be taken.
+    protected static GameInfo.SaveMapGame Progress(int level)
+    {
+        return GameInfo.Instance.SaveListMapGame[level];
+    }
+
+    // Draws, or buys five more draws before the last one, so that the round goes on.
+    protected static void DrawOrBuy()
+    {
+        if (int.Parse(Text("NbCarte")) > 1)
+        {
+            Program.Tap("Carte List");
+        }
+        else
+        {
+            Program.Click("More5");
+        }
+    }
+
     protected static string DrawUntilPlayable()
     {
         for (int i = 0; i < 100 && Playable() == null; i++)
         {
-            if (int.Parse(Text("NbCarte")) > 1)
-            {
-                Program.Tap("Carte List");
-            }
-            else
-            {
-                Program.Click("More5");
-            }
+            DrawOrBuy();
         }
         return Playable();
     }

@@ -15,11 +15,6 @@ public class LevelMapTests : GameTest
         return GameObject.Find("Level_" + i).GetComponent<Image>().sprite.name;
     }
 
-    static GameInfo.SaveMapGame Progress(int i)
-    {
-        return GameInfo.Instance.SaveListMapGame[i];
-    }
-
     static string SavedGames
     {
         get { return File.ReadAllText(Application.persistentDataPath + "/savedGames.gd"); }

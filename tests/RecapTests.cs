@@ -5,11 +5,6 @@ using Xunit;
 
 public class RecapTests : GameTest
 {
-    static GameInfo.SaveMapGame Progress(int i)
-    {
-        return GameInfo.Instance.SaveListMapGame[i];
-    }
-
     [Fact]
     public void TakingEveryCardShowsTheWinRecap()
     {

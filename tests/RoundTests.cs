@@ -45,14 +45,7 @@ public class RoundTests : GameTest
         PlayLevelZero();
         for (int i = 0; i < 100 && Value("Carte Reference") != 0; i++)
         {
-            if (Number("NbCarte") > 1)
-            {
-                Program.Tap("Carte List");
-            }
-            else
-            {
-                Program.Click("More5");
-            }
+            DrawOrBuy();
         }
         int[] values = { 11, 1, 10, 0 };
         for (int i = 0; i < 4; i++)
