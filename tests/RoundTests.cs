@@ -160,16 +160,23 @@ public class RoundTests : GameTest
         Assert.NotEqual(reference, Value("Carte Reference"));
     }
 
-    [Fact]
-    public void ReplayShowsTheSkippedReferencesInOrder()
+    // The reference at the start, then after each draw.
+    static List<int> DrawAndRecordReferences(int draws)
     {
-        PlayLevelZero();
         List<int> references = new List<int> { Value("Carte Reference") };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < draws; i++)
         {
             Program.Tap("Carte List");
             references.Add(Value("Carte Reference"));
         }
+        return references;
+    }
+
+    [Fact]
+    public void ReplayShowsTheSkippedReferencesInOrder()
+    {
+        PlayLevelZero();
+        List<int> references = DrawAndRecordReferences(3);
 
         Program.Click("Replay");
         Assert.Equal(references[0], Value("Carte Reference"));
@@ -185,12 +192,7 @@ public class RoundTests : GameTest
     public void TakingACardInReplayDropsItsReferenceFromTheReplay()
     {
         PlayLevelZero();
-        List<int> references = new List<int> { Value("Carte Reference") };
-        for (int i = 0; i < 2; i++)
-        {
-            Program.Tap("Carte List");
-            references.Add(Value("Carte Reference"));
-        }
+        List<int> references = DrawAndRecordReferences(2);
         Program.Click("Replay");
         string card = Playable();
         Assert.NotNull(card);
