@@ -41,8 +41,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private int         m_CurrentIndice;
     /// <summary>
-    /// Reference value set by the last draw or at start. It still equals m_CurrentIndice only if no
-    /// card was taken on it since.
+    /// Reference value set by the last draw, at start or by replay. A take sets it to -1, so it
+    /// still equals m_CurrentIndice only if no card was taken on it since.
     /// </summary>
     private int         m_CurrentIndiceOld;
     private bool        m_bOldCurrentIndice;
@@ -80,6 +80,7 @@ public class GameManager : MonoBehaviour
     private bool        m_bUndoOldCarte;
     private bool        m_bCanUndoOldCarte;
     private int         m_UndoCurrentIndice;
+    private int         m_UndoCurrentIndiceOld;
 
     // lerping
     public  float   timeTakenDuringLerp = 1f;
@@ -433,12 +434,16 @@ public class GameManager : MonoBehaviour
                                 Debug.Log("Carte Indice::" + IndiceCarte.ToString());
 
                                 // update old m_CurrentIndice
-                                if ( m_bOldCurrentIndice)
+                                if ( m_bOldCurrentIndice && m_CurrentIndiceOld == m_CurrentIndice)
                                 {
-                                    // In replay, taking a card drops the saved value at the
-                                    // current position.
-                                    OldCurrentIndice.RemoveAt(m_bIndOldCurrentIndice);
+                                    // In replay, the first take on a saved value drops it, and the
+                                    // next draw shows the value that followed it.
+                                    OldCurrentIndice.RemoveAt(m_bIndOldCurrentIndice--);
+                                    m_CurrentIndiceOld = -1;
                                 }
+                                // Undo restores this mark; a value dropped from the replay stays dropped.
+                                m_UndoCurrentIndiceOld = m_CurrentIndiceOld;
+                                m_CurrentIndiceOld = -1;
 
                                 EventManager.Instance.PostNotification(EVENT_TYPE.SOUNDS_PLAYGOOD, this, -1);
                                 EventManager.Instance.PostNotification(EVENT_TYPE.CARTE_VALIDE_CHOISI, this, go.GetInstanceID());
@@ -562,6 +567,7 @@ public class GameManager : MonoBehaviour
         _endPosition = m_UndoPosition;
 
         m_CurrentIndice = m_UndoCurrentIndice;
+        m_CurrentIndiceOld = m_UndoCurrentIndiceOld;
         // The restored reference is drawn with the undone card's sprite set.
         ChangeSpriteRef(m_CurrentIndice, mycarte.m__RandomCarte);
 
@@ -717,7 +723,7 @@ public class GameManager : MonoBehaviour
 
                 if (m_RefCarte_Script.SpriteList.Count != 0)
                 {
-                    m_CurrentIndice = OldCurrentIndice[m_bIndOldCurrentIndice];
+                    m_CurrentIndiceOld = m_CurrentIndice = OldCurrentIndice[m_bIndOldCurrentIndice];
                     ChangeSpriteRef(m_CurrentIndice, 0);
                     Debug.Log("CurrentIndice::" + m_CurrentIndice.ToString());
                 }
@@ -876,7 +882,7 @@ public class GameManager : MonoBehaviour
 
         if (m_RefCarte_Script.SpriteList.Count != 0)
         {
-            m_CurrentIndice = OldCurrentIndice[m_bIndOldCurrentIndice];
+            m_CurrentIndiceOld = m_CurrentIndice = OldCurrentIndice[m_bIndOldCurrentIndice];
             int _RandomCarte = Random.Range(0, 4);
 
             ChangeSpriteRef(m_CurrentIndice, _RandomCarte);

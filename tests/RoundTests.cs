@@ -189,16 +189,21 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void TakingACardInReplayDropsItsReferenceFromTheReplay()
+    public void TakingCardsInReplayDropsTheirReferenceOnceAndTheNextDrawShowsTheNextOne()
     {
         PlayLevelZero();
         List<int> references = DrawAndRecordReferences(2);
         Program.Click("Replay");
-        string card = Playable();
-        Assert.NotNull(card);
-        Program.Tap(card);
+        GameObject.Find("Carte_0").GetComponent<Carte>().ChangeSprite((references[0] + 11) % 12);
+        GameObject.Find("Carte_1").GetComponent<Carte>().ChangeSprite((references[0] + 10) % 12);
+        Program.Tap("Carte_0");
+        Program.Wait(1);
+        Program.Tap("Carte_1");
         Program.Wait(1);
 
+        Program.Tap("Carte List");
+        Assert.Equal(references[1], Value("Carte Reference"));
+        Assert.Equal(0, Number("NbCarte"));
         Program.Click("Replay");
         Assert.Equal(references[1], Value("Carte Reference"));
         Assert.Equal(0, Number("NbCarte"));
