@@ -168,8 +168,8 @@ public class GameManager : MonoBehaviour
             {
                 m_TextNombreDeCarte.text = NombreDeCarte.ToString();
             }
-            NombredeCarte = NombreDeCarte;
         }
+        NombredeCarte = NombreDeCarte;
 
         TextObject = GameObject.Find("NbScore");
         if (TextObject != null)
@@ -241,6 +241,11 @@ public class GameManager : MonoBehaviour
         m_state = State.State_Init;
         
         int[] Indice = new int[transform.childCount];
+        // Children that get no card keep -1, which matches no value.
+        for (int k = 0; k < Indice.Length; k++)
+        {
+            Indice[k] = -1;
+        }
 
         Debug.Log("Creation de la list Begin");
         m_bNoMoreCarte = false;
