@@ -28,6 +28,11 @@ public class EventManager : MonoBehaviour
 					
 									instance = go.AddComponent<EventManager> ();
 					
+							} else {
+					
+									// A manager found in a scene is kept too, with the listeners of lasting objects.
+									DontDestroyOnLoad (instance.gameObject);
+					
 							}
 				
 					}

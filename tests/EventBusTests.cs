@@ -40,4 +40,16 @@ public class EventBusTests : GameTest
         IDictionary registered = (IDictionary)typeof(EventManager).GetField("Listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EventManager.Instance);
         Assert.Equal(2, ((IList)registered[EVENT_TYPE.NOTE_CHANGE]).Count);
     }
+
+    [Fact]
+    public void AManagerFoundInASceneKeepsTheListenersOfTheLastingGameInfoAcrossLoads()
+    {
+        new GameObject("Events").AddComponent<EventManager>();
+        Assert.NotNull(GameInfo.Instance);
+        Engine.Frame();
+
+        Load("StartMap");
+        Program.Click("Play");
+        Assert.Equal("LevelMap", Application.loadedLevelName);
+    }
 }
