@@ -168,11 +168,16 @@ public class GameInfo: MonoBehaviour , IListener  {
     		XmlSerializer serializer = new XmlSerializer(typeof(MySaveData));
     		FileStream stream = new FileStream(FileName, FileMode.Open);
     		
-    		// The fields are copied back only after the file is read. A missing file leaves the
-    		// defaults, with audio on.
-    		MyData = serializer.Deserialize(stream) as MySaveData;
+    		// The fields are copied back only after the file is read. A missing or unreadable file
+    		// leaves the current values; at start, the defaults, with audio on.
+    		try {
+    			MyData = serializer.Deserialize(stream) as MySaveData;
+    			GetDataSaveInfo();
+    		}
+    		catch (InvalidOperationException) {
+    			// unreadable xml save file, keep the current settings
+    		}
     		stream.Close(); 	
-    		GetDataSaveInfo();
     	}  
     	/// <summary>
     	/// Uses the same XML format as SaveXML; only the default file name differs.

@@ -51,7 +51,10 @@ public class SettingsTests : GameTest
     [Fact]
     public void MissingOrUnreadableSettingsFilesKeepTheCurrentSettings()
     {
+        File.WriteAllText(Saved("Mydata.xml"), "not settings");
         GameInfo info = GameInfo.Instance;
+        Assert.Equal(GameInfo.MaxMap, info.SaveListMapGame.Count);
+        Assert.True(info.AudioMNGPlay);
         info.ScoreGame = 150;
         info.AudioMNGPlay = false;
         File.WriteAllText(Saved("settings.sav"), "not settings");
@@ -59,6 +62,7 @@ public class SettingsTests : GameTest
         info.LoadBinary(Saved("settings.sav"));
         info.LoadBinary(Saved("missing.sav"));
         info.LoadXML(Saved("missing.xml"));
+        info.LoadXML(Saved("settings.sav"));
         Assert.Equal(150, info.ScoreGame);
         Assert.False(info.AudioMNGPlay);
     }
