@@ -80,31 +80,41 @@ public class GoogleAnalyticsManager : MonoBehaviour , IListener {
 		}
 	}
 
+	// The other hits look the component up as logEvent does, and are dropped while it is missing.
+	bool FindGoogleAnalytics()
+	{
+		if (!this.googleAnalyticsValid) {
+			GameObject ga = GameObject.Find("GAv3");
+			this.googleAnalytics = ga ? ga.GetComponent<GoogleAnalyticsV3>() : null;
+			this.googleAnalyticsValid = this.googleAnalytics;
+		}
+		return this.googleAnalyticsValid;
+	}
+
 	public void logScreen(string _Screen)
 	{
-		// Uses the component cached by logEvent and does not look it up itself.
-		if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
+		if (FindGoogleAnalytics() && Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
         		googleAnalytics.LogScreen(_Screen);
         }
 	}
 	
 	public void logException(string exceptionDescription, bool isFatal)
 	{
-		if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
+		if (FindGoogleAnalytics() && Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
         		googleAnalytics.LogException(exceptionDescription, isFatal);
         }
 	}
 	
 	public void logTiming(string timingCategory, long timingInterval, string timingName, string timingLabel)
 	{
-		if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
+		if (FindGoogleAnalytics() && Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
         		googleAnalytics.LogTiming(timingCategory, timingInterval, timingName, timingLabel);
         }
 	}
 	
 	public void logSocial(string socialNetwork, string socialAction, string socialTarget)
 	{
-		if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
+		if (FindGoogleAnalytics() && Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
         		googleAnalytics.LogSocial(socialNetwork, socialAction, socialTarget);
         }
 	}

@@ -84,4 +84,20 @@ public class AdsAndAnalyticsTests : GameTest
         Assert.Equal("LevelMap", Application.loadedLevelName);
         Assert.DoesNotContain("analytics", Output);
     }
+
+    [Fact]
+    public void ScreensExceptionsTimingsAndSocialHitsFindGAv3BeforeAnyEvent()
+    {
+        new GameObject("GAv3").AddComponent<GoogleAnalyticsV3>();
+        GoogleAnalyticsManager analytics = GoogleAnalyticsManager.Instance;
+        analytics.logScreen("LevelMap");
+        analytics.logException("no card", false);
+        analytics.logTiming("game", 4, "hint", "Map_0");
+        analytics.logSocial("facebook", "share", "Map_0");
+
+        Assert.Contains("analytics screen LevelMap", Output);
+        Assert.Contains("analytics exception no card", Output);
+        Assert.Contains("analytics timing game / 4 / hint / Map_0", Output);
+        Assert.Contains("analytics social facebook / share / Map_0", Output);
+    }
 }
