@@ -871,6 +871,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void RestartOldCarte()
     {
+        // With no saved reference there is nothing to replay.
+        if (OldCurrentIndice.Count == 0)
+        {
+            return;
+        }
         if (m_ButtonMore5 != null)
         {
             m_ButtonMore5.SetActive(false);

@@ -176,6 +176,11 @@ public class RoundTests : GameTest
     public void ReplayShowsTheSkippedReferencesInOrder()
     {
         PlayLevelZero();
+        int reference = Value("Carte Reference");
+        Program.Click("Replay");
+        Assert.Equal(reference, Value("Carte Reference"));
+        Assert.Equal(15, Number("NbCarte"));
+
         List<int> references = DrawAndRecordReferences(3);
 
         Program.Click("Replay");
