@@ -140,7 +140,7 @@ public class AdModManager : MonoBehaviour, IListener {
 			m_bannerView.AdLeftApplication += HandleAdLeftApplication;	
 
 				
-			// Builds other than FINAL mark the request with the test device.
+			// Builds other than the retail configuration mark the request with the test device.
 			if(GameInfo.Instance.GAMEINFOCONFIGURATION == GameInfo.GameInfoConfiguration.GameInfo_Retail)
 			{
 				AdRequest request = new AdRequest.Builder()
