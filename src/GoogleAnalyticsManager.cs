@@ -60,17 +60,7 @@ public class GoogleAnalyticsManager : MonoBehaviour , IListener {
     {
 		// Looks up the component on each call until it is found, then caches it. While it is
 		// missing, the event is dropped.
-		if (!this.googleAnalyticsValid) {
-			GameObject ga = GameObject.Find("GAv3");
-			if (ga) {
-				this.googleAnalytics = ga.GetComponent<GoogleAnalyticsV3>();
-				if (this.googleAnalytics) {
-					this.googleAnalyticsValid = true;
-				}
-			}
-		}
-     
-		if (!this.googleAnalyticsValid) {
+		if (!FindGoogleAnalytics()) {
 			return;
 		}
 		// Sends only over a local area network connection; on mobile data or offline the event is
@@ -80,13 +70,17 @@ public class GoogleAnalyticsManager : MonoBehaviour , IListener {
 		}
 	}
 
-	// The other hits look the component up as logEvent does, and are dropped while it is missing.
+	// Every hit finds the GAv3 component through here; false while it is missing.
 	bool FindGoogleAnalytics()
 	{
 		if (!this.googleAnalyticsValid) {
 			GameObject ga = GameObject.Find("GAv3");
-			this.googleAnalytics = ga ? ga.GetComponent<GoogleAnalyticsV3>() : null;
-			this.googleAnalyticsValid = this.googleAnalytics;
+			if (ga) {
+				this.googleAnalytics = ga.GetComponent<GoogleAnalyticsV3>();
+				if (this.googleAnalytics) {
+					this.googleAnalyticsValid = true;
+				}
+			}
 		}
 		return this.googleAnalyticsValid;
 	}
