@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private int         m_CurrentIndiceOld;
     private bool        m_bOldCurrentIndice;
-    private int         m_bIndOldCurrentIndice;
+    private int         m_IndOldCurrentIndice;
     /// <summary>
     /// Drawn reference values that were replaced by another draw with no card taken on them.
     /// RestartOldCarte replays them.
@@ -158,9 +158,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        GameObject TextObject;
-
-        TextObject = GameObject.Find("NbCarte");
+        GameObject TextObject = GameObject.Find("NbCarte");
         if (TextObject != null)
         {
             m_TextNombreDeCarte = TextObject.GetComponent<Text>();
@@ -254,12 +252,7 @@ public class GameManager : MonoBehaviour
         {
             if (this.transform.GetChild(i).gameObject.tag != "GameController")
             {
-                GameObject go;
-                Carte carte;
-
-                go = this.transform.GetChild(i).gameObject;
-
-                carte = go.GetComponent<Carte>();
+                Carte carte = this.transform.GetChild(i).gameObject.GetComponent<Carte>();
                 if (carte)
                 {
                     int IndiceSprite = 0;
@@ -269,19 +262,19 @@ public class GameManager : MonoBehaviour
                     {
                         bRandom = false;
                         IndiceSprite = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
-                        int NombrefFoisObjet=0;
+                        int NombreFoisObjet=0;
                         for (int k = 0; k < i ; k++)
                         {
                             if (IndiceSprite == Indice[k])
                             {
-                                NombrefFoisObjet++;
+                                NombreFoisObjet++;
                                 bRandom = true;
                             }
                         }
 
                         // Accept when the earlier occurrences are within the allowance, even
                         // though bRandom was set by a match.
-                        if ( NombrefFoisObjet <= NombreFoisRepterChiffres)
+                        if ( NombreFoisObjet <= NombreFoisRepterChiffres)
                         {
                             bRandom = false;
                         }
@@ -382,8 +375,7 @@ public class GameManager : MonoBehaviour
                                 || ((m_CurrentIndice == 11 && IndiceCarte == 0) || (m_CurrentIndice == 0 && IndiceCarte == 11)))
                             {
                                 TimeElapsed = 0;
-                                int irnd = UnityEngine.Random.Range(0, 3);
-                                if (irnd == 1)
+                                if (Random.Range(0, 3) == 1)
                                 {
                                     carte.LaunchVibration();
                                 }
@@ -443,7 +435,7 @@ public class GameManager : MonoBehaviour
                                 {
                                     // In replay, the first take on a saved value drops it, and the
                                     // next draw shows the value that followed it.
-                                    OldCurrentIndice.RemoveAt(m_bIndOldCurrentIndice--);
+                                    OldCurrentIndice.RemoveAt(m_IndOldCurrentIndice--);
                                     m_CurrentIndiceOld = -1;
                                 }
                                 // Undo restores this mark; a value dropped from the replay stays dropped.
@@ -518,8 +510,8 @@ public class GameManager : MonoBehaviour
                 m_Text_Message.text = "Good";
             }
 
-            // Two points per child, matching ScoreGagner; 20 children gives 40.
-            RecapMenuManager.Instance.MaxScore = this.transform.childCount * 2;
+            // ScoreGagner points per child; 20 children gives 40.
+            RecapMenuManager.Instance.MaxScore = this.transform.childCount * ScoreGagner;
             EventManager.Instance.PostNotification(EVENT_TYPE.RECAP_SHOW, this, Score);   
 
         }
@@ -709,17 +701,17 @@ public class GameManager : MonoBehaviour
 
         EventManager.Instance.PostNotification(EVENT_TYPE.SOUNDS_PLAYCARTE, this, -1);
 
-        Carte CarteBlocked = null;
+        Carte OpenCarte = null;
         // Replay steps through the saved values. Past the last one, a draw does nothing and costs
         // nothing.
         if (m_bOldCurrentIndice)
         {
-            if (m_bIndOldCurrentIndice < (OldCurrentIndice.Count - 1))
+            if (m_IndOldCurrentIndice < (OldCurrentIndice.Count - 1))
             {
 
                 m_bCanUndoOldCarte = false;
                 NombredeCarte--;
-                m_bIndOldCurrentIndice++;
+                m_IndOldCurrentIndice++;
 
                 if ( Score >= ScorePerdu)
                 {
@@ -728,7 +720,7 @@ public class GameManager : MonoBehaviour
 
                 if (m_RefCarte_Script.SpriteList.Count != 0)
                 {
-                    m_CurrentIndiceOld = m_CurrentIndice = OldCurrentIndice[m_bIndOldCurrentIndice];
+                    m_CurrentIndiceOld = m_CurrentIndice = OldCurrentIndice[m_IndOldCurrentIndice];
                     ChangeSpriteRef(m_CurrentIndice, 0);
                     Debug.Log("CurrentIndice::" + m_CurrentIndice.ToString());
                 }
@@ -764,59 +756,58 @@ public class GameManager : MonoBehaviour
                         {
                             if (_carte.LIVE && !_carte.BLOCKED)
                             {
-                                CarteBlocked = _carte;
+                                OpenCarte = _carte;
                                 NombreCarte++;
                             }
                         }
                     }
 
-                    // Counts draws made while exactly one card is open. CarteBlocked is the last
+                    // Counts draws made while exactly one card is open. OpenCarte is the last
                     // open card found.
                     if (NombreCarte == 1)
                     {
                         m_EssaiUneSeuleCarte++;
                     }
 
-                    int PreviousIndice = 0;
+                    int NextIndice = 0;
                     // From the second such draw, there is a 1-in-3 chance that the new reference
                     // is one above that card's value, so the card becomes playable. A card of 11
                     // with 12 sprites gives 0.
-                    if (CarteBlocked && m_EssaiUneSeuleCarte >=2)
+                    if (OpenCarte && m_EssaiUneSeuleCarte >=2)
                     {
-                        int _rndLocked = Random.Range(0, 3);
-                        if (_rndLocked == 1)
+                        if (Random.Range(0, 3) == 1)
                         {
-                            if ( CarteBlocked.m_IndiceCarte == m_RefCarte_Script.SpriteList.Count - 1)
+                            if ( OpenCarte.m_IndiceCarte == m_RefCarte_Script.SpriteList.Count - 1)
                             {
-                                PreviousIndice = 0;
+                                NextIndice = 0;
                             }
                             else
                             {
-                                PreviousIndice = CarteBlocked.m_IndiceCarte + 1;
+                                NextIndice = OpenCarte.m_IndiceCarte + 1;
                             }
 
 
                         }
                         else
                         {
-                            PreviousIndice =  Random.Range(0, m_RefCarte_Script.SpriteList.Count);
+                            NextIndice =  Random.Range(0, m_RefCarte_Script.SpriteList.Count);
                             // Rerolls until the value differs from the current one, which needs at
                             // least two sprites.
-                            while (PreviousIndice == m_CurrentIndice)
+                            while (NextIndice == m_CurrentIndice)
                             {
-                                PreviousIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
+                                NextIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
                             }
                         }
                     }
                     else
                     {
-                        PreviousIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
-                        while (PreviousIndice == m_CurrentIndice)
+                        NextIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
+                        while (NextIndice == m_CurrentIndice)
                         {
-                            PreviousIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
+                            NextIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
                         }
                     }
-                    m_CurrentIndice = PreviousIndice;
+                    m_CurrentIndice = NextIndice;
                     // Marks the new reference as not yet played on, so the next draw saves it.
                     m_CurrentIndiceOld = m_CurrentIndice;
                     int _RandomCarte = Random.Range(0, 4);
@@ -853,12 +844,12 @@ public class GameManager : MonoBehaviour
 
         if (m_RefCarte_Script.SpriteList.Count != 0)
         {
-            int PreviousIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
-            while (PreviousIndice == m_CurrentIndice)
+            int NextIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
+            while (NextIndice == m_CurrentIndice)
             {
-                PreviousIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
+                NextIndice = Random.Range(0, m_RefCarte_Script.SpriteList.Count);
             }
-            m_CurrentIndice = PreviousIndice;
+            m_CurrentIndice = NextIndice;
             m_CurrentIndiceOld = m_CurrentIndice;
             int _RandomCarte = Random.Range(0, 4);
             ChangeSpriteRef(m_CurrentIndice, _RandomCarte);
@@ -888,11 +879,11 @@ public class GameManager : MonoBehaviour
         // The first saved value is shown at once, so 4 saved values leave 3 draws.
         NombredeCarte = OldCurrentIndice.Count-1;
         m_bOldCurrentIndice = true;
-        m_bIndOldCurrentIndice = 0;
+        m_IndOldCurrentIndice = 0;
 
         if (m_RefCarte_Script.SpriteList.Count != 0)
         {
-            m_CurrentIndiceOld = m_CurrentIndice = OldCurrentIndice[m_bIndOldCurrentIndice];
+            m_CurrentIndiceOld = m_CurrentIndice = OldCurrentIndice[m_IndOldCurrentIndice];
             int _RandomCarte = Random.Range(0, 4);
 
             ChangeSpriteRef(m_CurrentIndice, _RandomCarte);
