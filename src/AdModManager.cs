@@ -30,7 +30,7 @@ public class AdModManager : MonoBehaviour, IListener {
 	{
 		// A second copy, such as one placed in a reloaded scene, destroys itself right away, so
 		// its Start never runs and never registers a second set of listeners.
-		if ((bool)instance && instance.GetInstanceID () != GetInstanceID ()) {
+		if (instance && instance.GetInstanceID () != GetInstanceID ()) {
 			DestroyImmediate (gameObject);
 			return;
 		}

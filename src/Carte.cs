@@ -93,8 +93,7 @@ public class Carte : MonoBehaviour, IListener
     {
         if (m_GameManager == null)
         {
-            GameObject obj = null;
-            obj = GameObject.Find("Root");
+            GameObject obj = GameObject.Find("Root");
 
             if (obj != null)
             {
@@ -178,7 +177,7 @@ public class Carte : MonoBehaviour, IListener
 
     }
 
-    private void OnCarteValide(Component Enemy, int instancID)
+    private void OnCarteValide(Component Sender, int instanceID)
     {
         // Both a take and an undo post this event. Every card then re-checks, so covers open when
         // their cards leave and close again when one comes back.

@@ -69,9 +69,9 @@ public class GameInfo: MonoBehaviour , IListener  {
 
 		// A missing file keeps the defaults built in Awake. A readable file replaces the whole
 		// list, so the list length then follows the file, not MaxMap.
-		if(System.IO.File.Exists(Application.persistentDataPath + "/savedGames.gd"))  {
+		if(File.Exists(Application.persistentDataPath + "/savedGames.gd"))  {
 			XmlSerializer SBF=new XmlSerializer(typeof(List<SaveMapGame>));
-			FileStream SaveFile =System.IO.File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
+			FileStream SaveFile =File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
 			try {
 				SaveListMapGame= (List<SaveMapGame>) SBF.Deserialize(SaveFile);
 			}
@@ -430,6 +430,6 @@ public class GameInfo: MonoBehaviour , IListener  {
 		public void DebugText(string _stext)
 		{
 	    	print ("WanlyMessage ::");
-	    	print (_stext.ToString());
+	    	print (_stext);
 		}
 }

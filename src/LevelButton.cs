@@ -50,9 +50,8 @@ public class LevelButton : MonoBehaviour
         // configuration the label is blanked.
         if (GameInfo.Instance.GAMEINFOCONFIGURATION == GameInfo.GameInfoConfiguration.GameInfo_Debug)
         {
-            int indice = _indice + 1;
             if (eLevelMapText)
-                eLevelMapText.GetComponent<Text>().text = indice.ToString();
+                eLevelMapText.GetComponent<Text>().text = (_indice + 1).ToString();
         }
         else
         {

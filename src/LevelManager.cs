@@ -43,7 +43,7 @@ public class LevelManager : MonoBehaviour, IListener
         else
             instance = this;
 
-        init_StateExampleInit();
+        init_StateLevelManagerInit();
         // Runs in Awake so GameInfo is initialised before Start reads SaveListMapGame.
         GameInfo.Instance.Init();
 
@@ -135,7 +135,7 @@ public class LevelManager : MonoBehaviour, IListener
     private float TotalTime = 1;
 
     // Do Actions for state
-    private void init_StateExampleInit()
+    private void init_StateLevelManagerInit()
     {
         m_stateLevelManager = StateLevelManager.StateLevelManagerInit;
         TimeElapsed = 0;
@@ -193,8 +193,7 @@ public class LevelManager : MonoBehaviour, IListener
     
     void OnBUTTON_CLICKED(Component _sender, int NewValue)
     {
-        string message = "Object: " + gameObject.name + " Indice is: " + NewValue.ToString();
-        Debug.Log(message);
+        Debug.Log("Object: " + gameObject.name + " Indice is: " + NewValue.ToString());
     }
 
     public void OnBackButtonClicked()

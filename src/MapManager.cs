@@ -129,7 +129,7 @@ public class MapManager : MonoBehaviour, IListener
                 // Param must be a boxed int; null or any other type throws on this cast.
                 OnRECAP_SHOW(Sender, (int)Param);
                 break;
-        };
+        }
     }
 
     private void OnRECAP_SHOW(Component _sender, int NewValue)

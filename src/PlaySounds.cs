@@ -50,22 +50,22 @@ public class PlaySounds : MonoBehaviour, IListener
     {
         switch (Event_Type)
         {
-            case (EVENT_TYPE.SOUNDS_PLAYCLICK):
+            case EVENT_TYPE.SOUNDS_PLAYCLICK:
                 OnPlayClickSound();
                 break;
-            case (EVENT_TYPE.SOUNDS_PLAYCARTE):
+            case EVENT_TYPE.SOUNDS_PLAYCARTE:
                 OnPlayCarteSound();
                 break;
-            case (EVENT_TYPE.SOUNDS_PLAYGOOD):
+            case EVENT_TYPE.SOUNDS_PLAYGOOD:
                 OnPlayGoodSound();
                 break;
-            case (EVENT_TYPE.SOUNDS_PLAYBAD):
+            case EVENT_TYPE.SOUNDS_PLAYBAD:
                 OnPlayBadSound();
                 break;
-            case (EVENT_TYPE.SOUNDS_MNG_PLAY):
+            case EVENT_TYPE.SOUNDS_MNG_PLAY:
                 OnMNGPlaySound();
                 break;
-            case (EVENT_TYPE.SOUNDS_MNG_PAUSE):
+            case EVENT_TYPE.SOUNDS_MNG_PAUSE:
                 OnMNGPauseSound();
                 break;
         }

@@ -87,20 +87,20 @@ public class RecapMenuManager : MonoBehaviour, IListener
 	{
 		switch (m_stateRecapMenuManager)
 		{
-			case RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerInit: update_StateRecapMenuManagerInit();
+			case StateRecapMenuManager.StateRecapMenuManagerInit: update_StateRecapMenuManagerInit();
 				break;
-			case RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerWait: update_StateRecapMenuManagerWait();
+			case StateRecapMenuManager.StateRecapMenuManagerWait: update_StateRecapMenuManagerWait();
 				break;
-			case RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerEnd: update_StateRecapMenuManagerEnd();
+			case StateRecapMenuManager.StateRecapMenuManagerEnd: update_StateRecapMenuManagerEnd();
 				break;
-			case RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerShow: update_StateRecapMenuManagershow();
+			case StateRecapMenuManager.StateRecapMenuManagerShow: update_StateRecapMenuManagerShow();
 				break;
 		}
 	}
 
 	void init_StateRecapMenuManagerInit()
 	{
-		m_stateRecapMenuManager = RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerInit;
+		m_stateRecapMenuManager = StateRecapMenuManager.StateRecapMenuManagerInit;
 		TimeElapsed = 0;
 		Debug.Log("RecapMenuManager::init_StateExampleInit");
 	}
@@ -112,7 +112,7 @@ public class RecapMenuManager : MonoBehaviour, IListener
 
 	void init_StateRecapMenuManagerWait()
 	{
-		m_stateRecapMenuManager = RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerWait;
+		m_stateRecapMenuManager = StateRecapMenuManager.StateRecapMenuManagerWait;
 		TimeElapsed = 0;
 	}
 	void update_StateRecapMenuManagerWait()
@@ -121,7 +121,7 @@ public class RecapMenuManager : MonoBehaviour, IListener
 
 	void init_StateRecapMenuManagerShow(int Score)
 	{
-		m_stateRecapMenuManager = RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerShow;
+		m_stateRecapMenuManager = StateRecapMenuManager.StateRecapMenuManagerShow;
 		TimeElapsed = 0;
 		// Reactivates every child, not only the four text fields found in Start.
 		for (int i = 0; i < this.transform.childCount; i++)
@@ -150,7 +150,7 @@ public class RecapMenuManager : MonoBehaviour, IListener
 
 
 	}
-	void update_StateRecapMenuManagershow()
+	void update_StateRecapMenuManagerShow()
 	{
 	}
 
@@ -158,7 +158,7 @@ public class RecapMenuManager : MonoBehaviour, IListener
 
 	void init_StateRecapMenuManagerEnd()
 	{
-		m_stateRecapMenuManager = RecapMenuManager.StateRecapMenuManager.StateRecapMenuManagerEnd;
+		m_stateRecapMenuManager = StateRecapMenuManager.StateRecapMenuManagerEnd;
 		TimeElapsed = 0;
 	}
 	void update_StateRecapMenuManagerEnd()
